@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Quatevia.GamePlay
+{
+	public class MinusUITime : MonoBehaviour 
+	{
+		float m_SceTime;
+		
+		public string StrSceTime;
+
+		public float SecTime
+		{
+			get{return m_SceTime;}
+			// Setting a value restarts the countdown and sends Begin only while the text FSM is in
+			// Start.
+			set{m_SceTime = value;StartMinus = true;StrSceTime = string.Format("{0:0}",m_SceTime);
+				if(TextFsm != null && TextFsm.ActiveStateName == "Start")
+				{
+					TextFsm.SendEvent("Begin");
+				}
+			}
+		}
+
+		public bool StartMinus;
+		public PlayMakerFSM TextFsm;
+		public AudioSource Audio;
+
+		void FixedUpdate()
+		{
+			if(StartMinus)
+			{
+				m_SceTime -= Time.deltaTime;
+				// At zero the countdown stops and tapping for power is switched off.
+				if(m_SceTime < 0)
+				{
+					m_SceTime = 0;
+					StartMinus = false;
+					MainGameControlUI.Instance.AddPowerSwitch(false);
+				}
+
+				SecTime = m_SceTime;
+
+				if(Audio != null && !Audio.isPlaying)
+				{
+					Audio.Play();
+				}
+			}
+		}
+	}
+}
