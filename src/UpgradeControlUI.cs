@@ -20,8 +20,7 @@ public Text SoulStones;
 
     private void InitGoodsUI()
     {
-        // Index 0 is never hidden or recorded, so the first bonus item always stays visible.
-        for (int i = 1; i < BonusGoods.Length; i++)
+        for (int i = 0; i < BonusGoods.Length; i++)
         {
             if (PlayerPrefs.GetString("BonusGoods" + i.ToString() ) == "T")
             {

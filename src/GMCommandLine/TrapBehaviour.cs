@@ -30,7 +30,7 @@ namespace GMCommandLine{
 		{
 			float i_Durtion = 0f;
 			// With a "Store" object in the scene, the duration comes from trap data key 0, passed
-			// through the first player buff; otherwise 10 seconds is used.
+			// through the magnet buff; otherwise 10 seconds is used.
 			if(_Store != null)
 			{
 				i_Durtion = UserData.PlayerType.Instance.m_PlayerBuffs[0].DoCompute(true , TrapPropertyManager.Instance.get_DataByKey(0).getDuration());
@@ -49,9 +49,9 @@ namespace GMCommandLine{
 			float i_Durtion = 0f;
 			if(_Store != null)
 			{
-				// Key 1 sets the speed-up duration, or 2 seconds without a store; the boost always
-				// adds 10 to Acceleration.
-				i_Durtion = UserData.PlayerType.Instance.m_PlayerBuffs[0].DoCompute(true , TrapPropertyManager.Instance.get_DataByKey(1).getDuration());
+				// Key 1 sets the speed-up duration, through the speed-up buff, or 2 seconds without a
+				// store; the boost always adds 10 to Acceleration.
+				i_Durtion = UserData.PlayerType.Instance.m_PlayerBuffs[1].DoCompute(true , TrapPropertyManager.Instance.get_DataByKey(1).getDuration());
 			}else
 			{
 				i_Durtion = 2;
@@ -67,8 +67,8 @@ namespace GMCommandLine{
 			float i_Durtion = 0f;
 			if(_Store != null)
 			{
-				// Key 2 sets the shield duration, or 5 seconds without a store.
-				i_Durtion = UserData.PlayerType.Instance.m_PlayerBuffs[0].DoCompute(true , TrapPropertyManager.Instance.get_DataByKey(2).getDuration());
+				// Key 2 sets the shield duration, through the shield buff, or 5 seconds without a store.
+				i_Durtion = UserData.PlayerType.Instance.m_PlayerBuffs[2].DoCompute(true , TrapPropertyManager.Instance.get_DataByKey(2).getDuration());
 			}else
 			{
 				i_Durtion = 5;

@@ -28,11 +28,11 @@ namespace UserData
 
 
         /// <summary>
-        /// Returns isEmpty itself, so true means the buff was made with empty set.
+        /// True when the buff was made with a trait, not empty.
         /// </summary>
         public Boolean CheckThisIsNotEmpty()
         {
-            return isEmpty;
+            return !isEmpty;
         }
 
         public float DoCompute(Boolean isTimeCompute, float computeValue)

@@ -38,12 +38,11 @@ namespace Quatevia.GamePlay
 		}
 
 		/// <summary>
-		/// Maps taps onto 0..8, e.g. 50 taps give 4; it goes past 8 beyond 100 taps, since taps are
-		/// not capped.
+		/// Maps taps onto 0..8, e.g. 50 taps give 4; beyond 100 taps it stays at 8.
 		/// </summary>
 		public static float BrockenLevel{
 			get{
-				return ClickCount / ClickLimit * 8;
+				return Mathf.Min(ClickCount / ClickLimit * 8, 8);
 			}
 
 		}

@@ -35,7 +35,7 @@ namespace Quatevia.GamePlay {
 
         void Update() {
             // No spawning before launch, after death or while falling.
-            if (MainGameLevelController.Instance.PlayerProperty.PlayerState == Property.State.None
+            if (MainGameLevelController.Instance.PlayerProperty.PlayerState == Property.State.Idle
                 || MainGameLevelController.Instance.PlayerProperty.PlayerState == Property.State.Die
                 || MainGameLevelController.Instance.PlayerProperty.PlayerState == Property.State.Falling) {
                 return;

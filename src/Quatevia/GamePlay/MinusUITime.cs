@@ -38,8 +38,10 @@ namespace Quatevia.GamePlay
 					StartMinus = false;
 					MainGameControlUI.Instance.AddPowerSwitch(false);
 				}
-
-				SecTime = m_SceTime;
+				else
+				{
+					SecTime = m_SceTime;
+				}
 
 				if(Audio != null && !Audio.isPlaying)
 				{

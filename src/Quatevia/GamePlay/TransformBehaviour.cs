@@ -95,7 +95,7 @@ namespace Quatevia.GamePlay {
         }
 
         public void SwitchSprite() {
-            if (MainGameLevelController.Instance.PlayerProperty.PlayerState == Property.State.Jumpimg || MainGameLevelController.Instance.PlayerProperty.PlayerState == Property.State.None) {
+            if (MainGameLevelController.Instance.PlayerProperty.PlayerState == Property.State.Jumpimg || MainGameLevelController.Instance.PlayerProperty.PlayerState == Property.State.Idle) {
                 // Sprites are keyed by gameObject.name, so tiles sharing a name share one history.
                 m_MasterSprite.sprite = MainGameLevelController.Instance.BgManager.GetNextSprite(gameObject.name);
             } else if (MainGameLevelController.Instance.PlayerProperty.PlayerState == Property.State.Falling) {
