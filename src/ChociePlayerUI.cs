@@ -421,7 +421,7 @@ public class ChociePlayerUI : MonoBehaviour
 
         if (Soomla.Store.StoreInventory.GetItemBalance(tempID) != 0)
         {
-            Service.LeaderboardManager.UnlockAchiByBoughtCharacter(m_Index);
+            Service.LeaderboardManager.UnlockAchiByBoughtCharacter(index);
 
             BuyUI.SetActive(false);
             CheckBuyMessages[0].SetActive(false);

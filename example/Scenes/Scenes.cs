@@ -1,0 +1,55 @@
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    /// <summary>
+    /// Builds each scene's objects as its scene file would: one method Build&lt;SceneName&gt; a
+    /// scene, beside the small helpers they share. A scene without a builder loads empty.
+    /// </summary>
+    public static partial class Scenes
+    {
+        public static void Build(string scene)
+        {
+            MethodInfo builder = typeof(Scenes).GetMethod("Build" + scene, BindingFlags.Static | BindingFlags.NonPublic);
+            if (builder != null)
+            {
+                builder.Invoke(null, null);
+            }
+        }
+
+        static GameObject Obj(string name, GameObject parent = null, bool active = true)
+        {
+            GameObject obj = new GameObject(name);
+            if (parent != null)
+            {
+                obj.transform.SetParent(parent.transform);
+            }
+            obj.SetActive(active);
+            return obj;
+        }
+
+        static T Add<T>(string name, GameObject parent = null, bool active = true) where T : Component
+        {
+            return Obj(name, parent, active).AddComponent<T>();
+        }
+
+        static Text Label(string name, GameObject parent = null, string text = "")
+        {
+            Text label = Add<Text>(name, parent);
+            label.text = text;
+            return label;
+        }
+
+        static Sprite Art(string name)
+        {
+            return new Sprite(name);
+        }
+
+        static AudioClip Sound(string name)
+        {
+            return new AudioClip(name);
+        }
+    }
+}
