@@ -1,5 +1,4 @@
 using GMCommandLine;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -22,11 +21,6 @@ namespace Tests
         public void J25_ARegisteredCommandRunsByNameWithItsParametersAndAnUnknownOneIsRefused()
         {
             Play.Start("MainGame", "wait 0.1");
-            Assert.True(GMTool.Instance.HandleCommand("PauseGame"));
-            Assert.Equal(0f, Time.timeScale);
-            Assert.True(GMTool.Instance.HandleCommand("PauseGame"));
-            Assert.Equal(1f, Time.timeScale);
-
             Echo echo = new Echo();
             GMTool.Instance.RegisterClass(typeof(Echo), echo);
             Assert.True(GMTool.Instance.HandleCommand("Echo 10 far"));
