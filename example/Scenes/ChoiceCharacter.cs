@@ -19,12 +19,7 @@ namespace Example
 
             GameObject ring = Obj("ChoiceWhirlingItemCenter");
             ring.transform.position = new Vector3(0, -1, 0);
-            ParticleController particles = Add<ParticleController>("ParticleController");
-            particles.ParticleManager = Obj("Particles", particles.gameObject);
-            foreach (string name in names)
-            {
-                Add<PlaygroundParticlesC>(name, particles.ParticleManager);
-            }
+            ParticleController particles = CharacterParticles();
 
             GameObject ui = Obj("ChoiceUI");
             ChociePlayerUI picker = ui.AddComponent<ChociePlayerUI>();

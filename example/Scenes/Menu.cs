@@ -21,12 +21,7 @@ namespace Example
             Add<PlaygroundParticlesC>("mouse2");
             Add<TouchParticle>("TouchParticle");
 
-            ParticleController particles = Add<ParticleController>("ParticleController");
-            particles.ParticleManager = Obj("Particles", particles.gameObject);
-            for (int i = 0; i < 10; i++)
-            {
-                Add<PlaygroundParticlesC>("devil00" + i, particles.ParticleManager);
-            }
+            ParticleController particles = CharacterParticles();
 
             MenuControlUI menu = Add<MenuControlUI>("MenuUI");
             GameObject ui = menu.gameObject;

@@ -1,4 +1,5 @@
 using System.Reflection;
+using ParticlePlayground;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -40,6 +41,18 @@ namespace Example
             Text label = Add<Text>(name, parent);
             label.text = text;
             return label;
+        }
+
+        // A ParticleController with one emitter per character, named after it.
+        static ParticleController CharacterParticles()
+        {
+            ParticleController particles = Add<ParticleController>("ParticleController");
+            particles.ParticleManager = Obj("Particles", particles.gameObject);
+            for (int i = 0; i < 10; i++)
+            {
+                Add<PlaygroundParticlesC>("devil00" + i, particles.ParticleManager);
+            }
+            return particles;
         }
 
         static Sprite Art(string name)
