@@ -59,6 +59,10 @@ namespace Tests
             Assert.True(Play.Logged("[Banner] hidden"));
             Assert.Empty(ActiveParticles());
             Assert.Equal(("100", "3"), (Play.Get<Text>("Coins").text, Play.Get<Text>("SoulStones").text));
+            Play.Run("send upgrade_revive SendEvent Buy");
+            Assert.Equal(("0", 1), (Play.Get<Text>("Coins").text, StoreInventory.GetItemBalance("upgrade_revive")));
+            Play.Run("send upgrade_revive SendEvent Buy");
+            Assert.Equal(("0", 1), (Play.Get<Text>("Coins").text, StoreInventory.GetItemBalance("upgrade_revive")));
             Play.Run("send UpgradeUI OnSwitchStore true");
             Assert.Null(GameObject.Find("UpgradeTab"));
             Assert.Equal((Color.white, Color.gray), (Play.Get<Image>("ShopTabIcon").color, Play.Get<Image>("UpgradeTabBtn").color));

@@ -75,6 +75,7 @@ namespace Example
                 .Select(n => ChoiceCharacterButton(n, picker.ShopUI)).ToArray();
             shop.StoreBtnsImage[1].color = shop.StoreBtnsImage[3].color = Color.gray;
             shop.BonusGoods = new GameObject[0];
+            UpgradeButtons(shop.StoreUIs[0]);
             ChoiceCharacterButton("WatchAdsBtn", shop.StoreUIs[1]).gameObject.AddComponent<ShopItem>();
             ChoiceCharacterButton("ShopBackBtn", picker.ShopUI);
         }

@@ -45,6 +45,7 @@ namespace Example
             upgrade.StoreBtnsImage = new[] { "UpgradeTabBtn", "ShopTabBtn", "UpgradeTabIcon", "ShopTabIcon" }
                 .Select((name, i) => MenuButton(name, store, i % 2 == 1 ? Color.gray : Color.white)).ToArray();
             Label("UpgradeTitle", upgrade.StoreUIs[0], "Upgrades");
+            UpgradeButtons(upgrade.StoreUIs[0]);
             GameObject shop = upgrade.StoreUIs[1];
             upgrade.BonusGoods = new[] { "BonusGood0", "BonusGood1" }.Select(name => MenuButton(name, shop).gameObject).ToArray();
             MenuButton("WatchAdsBtn", shop).gameObject.AddComponent<ShopItem>();

@@ -1,5 +1,7 @@
 using System.Reflection;
 using ParticlePlayground;
+using Quatevia.IAPStore;
+using Soomla.Store;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -53,6 +55,23 @@ namespace Example
                 Add<PlaygroundParticlesC>("devil00" + i, particles.ParticleManager);
             }
             return particles;
+        }
+
+        // The upgrade tab's buy buttons, one a good and named after it: the Buy event buys it for
+        // coins, and with too few nothing is bought.
+        static void UpgradeButtons(GameObject tab)
+        {
+            foreach (string id in MyStore.UpgradeGoods)
+            {
+                PlayMakerFSM buy = Add<Button>(id, tab).gameObject.AddComponent<PlayMakerFSM>();
+                buy.StartState = "Idle";
+                buy.AddEvent("Idle", "Buy", "Buy");
+                buy.AddState("Buy", () =>
+                {
+                    try { StoreInventory.BuyItem(id); }
+                    catch (InsufficientFundsException) { }
+                }, null, 0, "Idle");
+            }
         }
 
         static Sprite Art(string name)
