@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using GMCommandLine;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
@@ -59,16 +60,20 @@ namespace Example
                 case "ad":
                     Advertisement.NextResult = (ShowResult)Enum.Parse(typeof(ShowResult), words[1], true);
                     return "";
+                case "gm":
+                    bool ran = GMTool.Instance.HandleCommand(string.Join(" ", words.Skip(1)));
+                    EngineHost.Frame();
+                    return ran ? "ran" : "refused";
                 case "show":
                     return Show();
                 default:
-                    return "commands: load SCENE, send OBJECT METHOD [ARG], tap [X Y], key left|right|a SECONDS, wait SECONDS, ad finished|skipped|failed, show, quit";
+                    return "commands: load SCENE, send OBJECT METHOD [ARG], tap [X Y], key left|right|a SECONDS, wait SECONDS, ad finished|skipped|failed, gm LINE, show, quit";
             }
         }
 
         /// <summary>
-        /// The scene's name and every active object by its path, with what its Text, Image and
-        /// Button show.
+        /// The scene's name and every active object by its path, with what its Text, Image,
+        /// SpriteRenderer and Button show.
         /// </summary>
         public static string Show()
         {
@@ -85,6 +90,11 @@ namespace Example
                 if (image != null)
                 {
                     screen.Append(" [" + (image.sprite != null ? image.sprite.name : "") + (image.fillAmount < 1 ? " " + image.fillAmount.ToString("0.00") : "") + (image.color == Color.white ? "" : " " + image.color) + "]");
+                }
+                SpriteRenderer sprite = obj.GetComponent<SpriteRenderer>();
+                if (sprite != null)
+                {
+                    screen.Append(" [" + (sprite.sprite != null ? sprite.sprite.name : "") + "]");
                 }
                 Button button = obj.GetComponent<Button>();
                 if (button != null && !(button.enabled && button.interactable))

@@ -476,11 +476,13 @@ public static class EngineHost
         b is MonoBehaviour m && Method(m.GetType(), name, 0) is MethodInfo mi ? Invoke(m, mi, null) : null;
 
     // With a value, a method of one parameter is preferred, else one of none; and the reverse.
+    // A clip parameter gets the clip named by the value, as the Inspector's reference would.
     internal static bool Send(MonoBehaviour m, string name, object value)
     {
         var mi = Method(m.GetType(), name, value == null ? 0 : 1) ?? Method(m.GetType(), name, value == null ? 1 : 0);
         var p = mi?.GetParameters().FirstOrDefault()?.ParameterType;
         if (mi != null) Invoke(m, mi, p == null ? null : new[] { value == null || p.IsInstanceOfType(value) ? value
+            : p == typeof(AudioClip) ? new AudioClip(value.ToString())
             : Convert.ChangeType(value, p, System.Globalization.CultureInfo.InvariantCulture) });
         return mi != null;
     }

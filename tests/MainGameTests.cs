@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using GMCommandLine;
+using Example;
 using ParticlePlayground;
 using Quatevia.Config;
 using Quatevia.GamePlay;
@@ -111,7 +111,7 @@ namespace Tests
             Assert.Equal(new[] { "bg_ground0", "bg_ground1", "bg_ground2" }, last);
             GroundGroup[] groups = Play.Get<GroundManager>("GroundManager").transform.Cast<Transform>().Select(t => t.GetComponent<GroundGroup>()).ToArray();
             Play.Run("send UIEvent StartGameClick", "wait 8.1", "send UIEvent OnTouchLeftPanelClick");
-            Assert.Equal(State.Jumpimg, P.PlayerState);
+            Assert.True(P.PlayerState == State.Jumpimg && Active("Player/Particles/devil000"));
 
             List<string> shown = new List<string>();
             HashSet<GameObject> spawned = new HashSet<GameObject>(), back = new HashSet<GameObject>();
@@ -137,7 +137,7 @@ namespace Tests
 
             far = Property.TotalDistance;
             Play.Run("wait 1");
-            Assert.True(P.Acceleration < 0 && Property.TotalDistance < far);
+            Assert.True(P.Acceleration < 0 && Property.TotalDistance < far && !Active("Player/Particles/devil000"));
         }
 
         [Fact]
@@ -335,9 +335,9 @@ namespace Tests
             Play.Run("send UIEvent OnPauseClick", "send UIEvent OnReStartClick");
             Assert.True(Time.timeScale == 1 && Property.TotalDistance == 0 && P.PlayerState == State.Idle);
             Fly();
-            Assert.True(GMTool.Instance.HandleCommand("PauseGame") && Time.timeScale == 0);
-            Assert.True(GMTool.Instance.HandleCommand("PauseGame") && Time.timeScale == 1);
-            Assert.True(GMTool.Instance.HandleCommand("ReLoad") && Property.TotalDistance == 0 && States.Fsm.ActiveStateName == "Start");
+            Assert.True(GameHost.Run("gm PauseGame") == "ran" && Time.timeScale == 0);
+            Assert.True(GameHost.Run("gm PauseGame") == "ran" && Time.timeScale == 1);
+            Assert.True(GameHost.Run("gm ReLoad") == "ran" && Property.TotalDistance == 0 && States.Fsm.ActiveStateName == "Start");
 
             Play.Run("send UIEvent OnPauseClick", "send UIEvent OnGoMenuClick");
             Assert.True(Application.loadedLevelName == "Menu" && Time.timeScale == 1);

@@ -107,7 +107,7 @@ namespace Tests
         {
             Play.Start("Title", "load Title", "send TitleUI OnCreditsBtn");
             Assert.Single(EngineHost.SceneObjects, g => g.name == "Music");
-            Play.Get<CreditsUIControl>("CreditsUI").OnPlayAudio(Resources.Load<AudioClip>("Music/hit"));
+            Play.Run("send CreditsUI OnPlayAudio hit");
             Assert.Equal(1, Play.Count("[Audio] hit"));
             Play.Run("send CreditsUI OnReturnBtn");
             Assert.Equal("Title", Application.loadedLevelName);

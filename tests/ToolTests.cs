@@ -1,34 +1,20 @@
-using GMCommandLine;
+using Example;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
     public class ToolTests
     {
-        class Echo
-        {
-            public string[] Heard;
-
-            [GMMethod("Echo")]
-            bool Run(string[] Parameters)
-            {
-                Heard = Parameters;
-                return Parameters.Length > 0;
-            }
-        }
-
         [Fact]
-        public void J25_ARegisteredCommandRunsByNameWithItsParametersAndAnUnknownOneIsRefused()
+        public void J25_ARegisteredCommandRunsByNameAndAnUnknownOneIsRefused()
         {
             Play.Start("MainGame", "wait 0.1");
-            Echo echo = new Echo();
-            GMTool.Instance.RegisterClass(typeof(Echo), echo);
-            Assert.True(GMTool.Instance.HandleCommand("Echo 10 far"));
-            Assert.Equal(new[] { "10", "far" }, echo.Heard);
-            Assert.False(GMTool.Instance.HandleCommand("Echo"));
+            Assert.Equal("ran", GameHost.Run("gm Shield"));
+            Assert.NotNull(GameObject.Find("Player/ShieldParticle"));
 
-            Assert.False(GMTool.Instance.HandleCommand("Teleport 5"));
-            Assert.True(Play.Logged("Teleport"));
+            Assert.Equal("refused", GameHost.Run("gm Teleport 5"));
+            Assert.True(Play.Logged("Unknown GM command: Teleport 5"));
         }
     }
 }

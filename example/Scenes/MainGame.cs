@@ -36,6 +36,8 @@ namespace Example
             player.ShieldParticle = Obj("ShieldParticle", playerObj, false);
             player.StrikeParticle = Obj("StrikeParticle", playerObj, false);
             player.MagnetParticle = Obj("MagnetParticle", playerObj, false);
+            // The characters' emitters: the chosen one's shows in flight.
+            player._PlayGroundParent = CharacterEmitters(playerObj, false);
             // The climb's base speed: a revive restarts at 15 and a speed-up ends back at it.
             player.Acceleration = 15;
             player.HorizontalSpeed = 3;
@@ -109,19 +111,19 @@ namespace Example
             fsm.AddState("AddPower", states.StartAddPower, null, 5, "Launch");
             fsm.AddState("Launch", states.StartLaunch, null, 3, "Fly");
             // Speeds up each frame while under the cap, so a speed-up above it holds for its time.
-            fsm.AddState("Fly", () => { states.Began(); ui.OnStartGame(); }, () =>
+            fsm.AddState("Fly", () => { states.Began(); ui.OnStartGame(); player.EnableParticle(true); }, () =>
             {
                 if (player.Acceleration < player.MaxAcceleration) player.PlusAcceleration();
             });
             fsm.AddEvent("Fly", "ToDie", "Revive");
             fsm.AddEvent("Fly", "RealDie", "Dead");
-            fsm.AddState("Revive", states.ShowReviveUI);
+            fsm.AddState("Revive", () => { player.EnableParticle(false); states.ShowReviveUI(); });
             fsm.AddEvent("Revive", "Continue", "Choice");
             fsm.AddState("Choice", () => fsm.SendEvent(states.UseSoulStone ? "Yes" : "No"));
             fsm.AddEvent("Choice", "Yes", "Revived");
             fsm.AddEvent("Choice", "No", "Dead");
             fsm.AddState("Revived", () => { player.OnRevive(); ui.ReviveGetPower(); }, null, 0, "Fly");
-            fsm.AddState("Dead", ui.OnDeadToSaveCoin, null, 1, "GameOver");
+            fsm.AddState("Dead", () => { player.EnableParticle(false); ui.OnDeadToSaveCoin(); }, null, 1, "GameOver");
             fsm.AddState("GameOver", () => Application.LoadLevel(LevelName.GameOver));
 
             // The background: three tiles that wrap above (rising) or below (falling) each other.

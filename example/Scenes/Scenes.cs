@@ -49,12 +49,18 @@ namespace Example
         static ParticleController CharacterParticles()
         {
             ParticleController particles = Add<ParticleController>("ParticleController");
-            particles.ParticleManager = Obj("Particles", particles.gameObject);
+            particles.ParticleManager = CharacterEmitters(particles.gameObject, true);
+            return particles;
+        }
+
+        static GameObject CharacterEmitters(GameObject parent, bool active)
+        {
+            GameObject emitters = Obj("Particles", parent);
             for (int i = 0; i < 10; i++)
             {
-                Add<PlaygroundParticlesC>("devil00" + i, particles.ParticleManager);
+                Add<PlaygroundParticlesC>("devil00" + i, emitters, active);
             }
-            return particles;
+            return emitters;
         }
 
         // The upgrade tab's buy buttons, one a good and named after it: the Buy event buys it for
