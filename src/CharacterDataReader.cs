@@ -38,7 +38,7 @@ public class CharacterDataReader  {
 		TextAsset textAsset;
 		textAsset = (TextAsset)Resources.Load("CharacterInfo/CharacterInfos");
 		//取出內容資訊
-		xmlDoc.LoadXml(textAsset.text);
+		xmlDoc.Load(XmlReader.Create(new System.IO.StringReader(textAsset.text), settings));
 
 		// Entries are matched by their "no" attribute against a counter, so only numbers
 		// contiguous from zero that appear in ascending document order get loaded.

@@ -219,9 +219,9 @@ public class ScoreControlUI : MonoBehaviour {
     void ShowBrockenEarth()
     {
 
-        // Once every broken sprite is shown, or the earth is fully destroyed, only the rate
-        // count-up runs, each frame.
-        if (m_BrockenIndex >= m_BrockenLevel || m_EarthRate == 100)
+        // Once every broken sprite is shown, or the earth is fully destroyed, and the boom has
+        // ended, only the rate count-up runs, each frame.
+        if ((m_BrockenIndex >= m_BrockenLevel || m_EarthRate == 100) && BoomFsm.ActiveStateName == "End")
         {
 
             ShowEarthRateUpdate();

@@ -46,7 +46,7 @@ public class TouchParticle : MonoBehaviour {
 		if (mouse1 != null) {
 
 			mouse1.Emit (
-				Mathf.RoundToInt (100 * Time.deltaTime),	// Emit 100 particles per second
+				100,	// A burst of 100 particles
 				targetPos,
 				targetPos,
 				new Vector3 (-3, -3, -1),						// Velocity randomness min
@@ -63,7 +63,7 @@ public class TouchParticle : MonoBehaviour {
         {
 
              mouse2.Emit(
-              Mathf.RoundToInt(100 * Time.deltaTime),	// Emit 100 particles per second
+              100,	// A burst of 100 particles
               targetPos,
               targetPos,
               new Vector3(-3, -3, -1),						// Velocity randomness min

@@ -26,7 +26,7 @@ namespace UnityEngine
         public static void Quit() => Debug.Log("[App] quit");
     }
 
-    public enum FullScreenMovieControlMode { Full, Hidden }
+    public enum FullScreenMovieControlMode { Full, CancelOnInput, Hidden }
     public enum FullScreenMovieScalingMode { None, AspectFit }
 
     public static class Handheld

@@ -1,5 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 using Quatevia.Character;
 using Quatevia.Config;
+using UnityEngine;
 using UserData;
 using Xunit;
 
@@ -29,6 +34,15 @@ namespace Tests
             CharacterData none = data.getCharacterDataByIndex(10);
             Assert.Null(none.getName());
             Assert.Empty(none.getBuffData());
+
+            // Comments among and inside the entries are skipped.
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", "CharacterInfo", "CharacterInfos.xml");
+            var cache = (Dictionary<string, UnityEngine.Object>)typeof(Resources).GetField("cache", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            cache["CharacterInfo/CharacterInfos"] = new TextAsset(File.ReadAllText(file).Replace("<CharacterInfo no=\"1\">", "<!-- a --><CharacterInfo no=\"1\"><!-- b -->"));
+            typeof(CharacterDataManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(CharacterDataManager).GetField("CDR", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new CharacterDataReader());
+            Assert.Equal(100, CharacterDataManager.Instance.getCharacterDataByIndex(1).getPrice());
+            Assert.Equal("devil009", CharacterDataManager.Instance.getCharacterDataByIndex(9).getName());
         }
 
         [Fact]

@@ -31,8 +31,8 @@ namespace Tests
             Assert.Equal(quarter.w, item.localRotation.w, 3);
 
             Play.Run("tap 100 200");
-            Assert.Equal(2, Play.Get<PlaygroundParticlesC>("mouse1").Emitted);
-            Assert.Equal(2, Play.Get<PlaygroundParticlesC>("mouse2").Emitted);
+            Assert.Equal(100, Play.Get<PlaygroundParticlesC>("mouse1").Emitted);
+            Assert.Equal(100, Play.Get<PlaygroundParticlesC>("mouse2").Emitted);
 
             Property.TotalDistance = 100;
             Play.Run("load GameOver", "wait 1.9");

@@ -174,7 +174,7 @@ namespace Tests
             GameObject[] coins = Coins(2);
             Assert.Equal("3", Text("CoinContent"));
             Assert.InRange(Ui.Power, power + 3.9f, power + 4f);
-            Assert.True(Play.Get<Image>("Clock").fillAmount > 0.99f && Play.Get<PlaygroundParticlesC>("CoinParticle").Emitted == 4);
+            Assert.True(Play.Get<Image>("Clock").fillAmount > 0.99f && Play.Get<PlaygroundParticlesC>("CoinParticle").Emitted == 200);
             Assert.Equal(2, Play.Count("[Audio] coin"));
             Assert.All(coins, c => Assert.False(c.activeSelf));
         }
@@ -197,7 +197,7 @@ namespace Tests
             Play.Run("wait 1.9");
             Assert.Equal(84f, P.Acceleration);
             Play.Run("wait 0.2");
-            Assert.True(P.Acceleration < 74 && !Active("Player/SpeedUpParticle"));
+            Assert.True(P.Acceleration == 74 && !Active("Player/SpeedUpParticle"));
 
             Meet("TrapGroupHazard/Shield");
             Play.Run("wait 4.9");

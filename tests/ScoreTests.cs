@@ -75,7 +75,10 @@ namespace Tests
         public void MoreThanAHundredTapsStayAtAHundredPercentWithTheSuperBoom()
         {
             GameOver(1500, 150, 10);
-            Play.Run("wait 8");
+            // The rate waits for the score's count-up and the boom.
+            Play.Run("wait 3");
+            Assert.True(GameObject.Find("RatePanel") == null && !Play.Logged("ACHIEVEMENT_ID_100"));
+            Play.Run("wait 5");
             Assert.Equal(8f, GameOverControlUI.BrockenLevel);
             Assert.Equal("earth8", Play.Get<Image>("Earth").sprite.name);
             Assert.Equal("100", Text("RateText"));

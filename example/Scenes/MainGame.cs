@@ -38,7 +38,7 @@ namespace Example
             player.MagnetParticle = Obj("MagnetParticle", playerObj, false);
             // The characters' emitters: the chosen one's shows in flight.
             player._PlayGroundParent = CharacterEmitters(playerObj, false);
-            // The climb's base speed: a revive restarts at 15 and a speed-up ends back at it.
+            // The climb's base speed: a revive restarts at 15.
             player.Acceleration = 15;
             player.HorizontalSpeed = 3;
             // The fall slows the climb into a run back of up to 30 a second while the player falls.

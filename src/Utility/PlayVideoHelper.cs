@@ -15,6 +15,7 @@ namespace Utility {
 
         void Start()
         {
+            if (!IsAllowAlwayHidden) m_ControlMode = FullScreenMovieControlMode.CancelOnInput;
         }
 
         void Update()

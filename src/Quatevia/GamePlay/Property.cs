@@ -152,7 +152,7 @@ namespace Quatevia.GamePlay
 			TotalDistance = 0f;
 			UpdateModel ();
 
-			// Remembers the base Acceleration so the end of a speed-up can restore it.
+			// The base Acceleration, until a speed-up remembers the one it starts from.
 			temp_Speed = Acceleration;
 		
 		}
@@ -221,8 +221,7 @@ namespace Quatevia.GamePlay
 			 	}
 			 }
 
-			 // FullShieldTime counts down once from 3 and is never reset, so only the first revive
-			 // gets the hit-proof shield time.
+			 // FullShieldTime counts down from 3, set again at each revive.
 			 if(FullShield)
 			 {
 			 	FullShieldTime -= Time.deltaTime;
@@ -336,10 +335,13 @@ namespace Quatevia.GamePlay
 		 {
 		 	if(PlayerState != State.Jumpimg)
 		 		return ;
-		 	// Adds the boost only once, so a second pickup during a speed-up just restarts the
-		 	// timer. Ignored unless Jumpimg.
+		 	// Adds the boost only once, remembering the Acceleration it starts from for its end, so
+		 	// a second pickup during a speed-up just restarts the timer. Ignored unless Jumpimg.
 		 	if(!OnSpeedUp)
+		 	{
+		 		temp_Speed = Acceleration;
 		 		Acceleration += addSpeed;
+		 	}
 		 	OnSpeedUp = true;
 		 	S_DurationTime = durationTime;
 		 	if(SpeedUpParticle!= null)
@@ -445,6 +447,7 @@ namespace Quatevia.GamePlay
 		 	// break while FullShield lasts.
 		 	Acceleration = 15;
 		 	FullShield = true;
+		 	FullShieldTime = 3.0f;
 		 	Shield(3.0f);
 		 }
 

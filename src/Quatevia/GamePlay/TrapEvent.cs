@@ -87,7 +87,7 @@ namespace Quatevia.GamePlay
 					if(m_Particles != null)
 					{
 						//角度随机不同方向 和 速度 都不同
-						m_Particles.Emit(Mathf.RoundToInt(100 * Time.deltaTime),transform.position - new Vector3(0.2f,0.2f,0f),transform.position + new Vector3(0.2f,0.2f,0f),
+						m_Particles.Emit(100,transform.position - new Vector3(0.2f,0.2f,0f),transform.position + new Vector3(0.2f,0.2f,0f),
 							new Vector3(-3, -3, -1), new Vector3(3, 3, 1), Color.white);
 					}
 				}else if(TrapType == TrapTypeConfig.Magnet)
