@@ -219,19 +219,20 @@ public class ScoreControlUI : MonoBehaviour {
     void ShowBrockenEarth()
     {
 
-        // Once every broken sprite is shown, or the earth is fully destroyed, and the boom has
-        // ended, only the rate count-up runs, each frame.
-        if ((m_BrockenIndex >= m_BrockenLevel || m_EarthRate == 100) && BoomFsm.ActiveStateName == "End")
+        // Each new crack, and the rate count-up, waits for the boom animation to reach its end
+        // state.
+        if (BoomFsm.ActiveStateName != "End")
+        {
+            return;
+        }
+
+        // Once every broken sprite is shown, or the earth is fully destroyed, only the rate
+        // count-up runs, each frame.
+        if (m_BrockenIndex >= m_BrockenLevel || m_EarthRate == 100)
         {
 
             ShowEarthRateUpdate();
 
-            return;
-        }
-
-        // Each new crack waits for the boom animation to reach its end state.
-        if (BoomFsm.ActiveStateName != "End")
-        {
             return;
         }
 
