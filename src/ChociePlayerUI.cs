@@ -429,7 +429,7 @@ public class ChociePlayerUI : MonoBehaviour
             
             UpdateInfoUI();
 
-            int BoughtCount = UserData.UserDataHelper.Instatce.GetIntUserDataByKey("BoughtCount");
+            int BoughtCount = UserData.UserDataHelper.Instance.GetIntUserDataByKey("BoughtCount");
 
             // A negative stored count is treated as 0 before this purchase is counted.
             if (BoughtCount < 0) { BoughtCount = 0; }
@@ -441,7 +441,7 @@ public class ChociePlayerUI : MonoBehaviour
                 Service.LeaderboardManager.UnlockAchi("ACHIEVEMENT_ID_PLACEHOLDER");    // achievement_button_ready
             }
 
-            UserData.UserDataHelper.Instatce.SetIntUserDataByKey("BoughtCount", BoughtCount);            
+            UserData.UserDataHelper.Instance.SetIntUserDataByKey("BoughtCount", BoughtCount);            
         }
     }
 

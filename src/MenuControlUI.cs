@@ -61,11 +61,11 @@ public class MenuControlUI : MonoBehaviour {
         yield return new WaitForSeconds(delay);
         // A missing key reads as -999, so a fresh install passes this check and gets the starter
         // gift exactly once.
-        if (UserData.UserDataHelper.Instatce.GetIntUserDataByKey("FirstStartGame") <= 0)
+        if (UserData.UserDataHelper.Instance.GetIntUserDataByKey("FirstStartGame") <= 0)
         {
             Soomla.Store.StoreInventory.GiveItem("currency_coin", 100);
             Soomla.Store.StoreInventory.GiveItem("currency_soulstone", 3);
-            UserData.UserDataHelper.Instatce.SetIntUserDataByKey("FirstStartGame", 1);
+            UserData.UserDataHelper.Instance.SetIntUserDataByKey("FirstStartGame", 1);
         }
         // A banner shows only while the no_ads item balance is zero.
         if (Soomla.Store.StoreInventory.GetItemBalance("no_ads") == 0)

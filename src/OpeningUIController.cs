@@ -24,7 +24,7 @@ public class OpeningUIController : MonoBehaviour {
                 // length; IsReady keeps the coroutine from starting twice.
                 if (Ani.GetCurrentAnimatorStateInfo(0).normalizedTime > 0)
                 {
-                    StartCoroutine(WaitForChangeScne(Ani.GetCurrentAnimatorStateInfo(0).length));
+                    StartCoroutine(WaitForChangeScene(Ani.GetCurrentAnimatorStateInfo(0).length));
                     IsReady = true;
                 }
             }
@@ -32,16 +32,16 @@ public class OpeningUIController : MonoBehaviour {
         }
 
         // Tapping skips only once the movie has finished playing at least once before.
-        if (Input.GetMouseButtonDown(0) && UserDataHelper.Instatce.GetIntUserDataByKey("SkipOpeningMovie") >= 1)
+        if (Input.GetMouseButtonDown(0) && UserDataHelper.Instance.GetIntUserDataByKey("SkipOpeningMovie") >= 1)
         {
             Application.LoadLevel("Title");
         }
 	}
 
-    IEnumerator WaitForChangeScne(float delay)
+    IEnumerator WaitForChangeScene(float delay)
     {
         yield return new WaitForSeconds(delay);
-        UserDataHelper.Instatce.SetIntUserDataByKey("SkipOpeningMovie", 1);
+        UserDataHelper.Instance.SetIntUserDataByKey("SkipOpeningMovie", 1);
         Application.LoadLevel("Title");
     }
 

@@ -38,7 +38,7 @@ public class ScoreControlUI : MonoBehaviour {
 
 
 
-    bool m_ShowDistanceDistanceDone;
+    bool m_ShowDistanceDone;
     float m_TempShowDistance;
     float m_Distance;
     public Text ShowDistanceText;
@@ -112,7 +112,7 @@ public class ScoreControlUI : MonoBehaviour {
 
     void ShowDistanceUpdate()
     {
-        if (m_ShowDistanceDistanceDone)
+        if (m_ShowDistanceDone)
         {
             return;
         }
@@ -134,7 +134,7 @@ public class ScoreControlUI : MonoBehaviour {
         else
         {
             ShowDistanceText.text = m_Distance.ToString("0") ;
-            m_ShowDistanceDistanceDone = true;
+            m_ShowDistanceDone = true;
             if (Music.MusicManager.Instance != null)
             {
                 Music.MusicManager.Instance.Play(ScoreEndFX);

@@ -25,7 +25,7 @@ public class TitleConrolUI : MonoBehaviour {
             LeaderboardManager.AuthenticateToGameCenter();
         }
 
-        if (UserDataHelper.Instatce.GetIntUserDataByKey("OnRestore") == 1)
+        if (UserDataHelper.Instance.GetIntUserDataByKey("OnRestore") == 1)
         {
             RestoreBtn.SetActive(false);
         }
@@ -126,7 +126,7 @@ public class TitleConrolUI : MonoBehaviour {
         GameObject.Find("Store").gameObject.GetComponent<Quatevia.IAPStore.MyStore>().RestoreBtn();
         RestoreMessage.SetActive(true);
         RestoreBtn.SetActive(false);
-        UserDataHelper.Instatce.SetIntUserDataByKey("OnRestore" , 1);
+        UserDataHelper.Instance.SetIntUserDataByKey("OnRestore" , 1);
     }
 
     public void CloseRestoreMassge()

@@ -35,7 +35,7 @@ public class TouchParticle : MonoBehaviour {
             // scene.
             ParticlePos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, _PosZ));
 			PlayParticle(ParticlePos);
-            PalyParticle2(ParticlePos);
+            PlayParticle2(ParticlePos);
 
 		}
 
@@ -56,7 +56,7 @@ public class TouchParticle : MonoBehaviour {
 		}
 	}
 
-    void PalyParticle2(Vector3 targetPos)
+    void PlayParticle2(Vector3 targetPos)
     {
 
         if (mouse2 != null)

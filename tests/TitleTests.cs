@@ -17,7 +17,7 @@ namespace Tests
             Assert.Equal("Opening", Application.loadedLevelName);
             Play.Run("wait 0.2");
             Assert.Equal("Title", Application.loadedLevelName);
-            Assert.Equal(1, UserDataHelper.Instatce.GetIntUserDataByKey(UserDataHelper.SkipOpeningMovie));
+            Assert.Equal(1, UserDataHelper.Instance.GetIntUserDataByKey(UserDataHelper.SkipOpeningMovie));
             Play.Run("load Opening", "tap");
             Assert.Equal("Title", Application.loadedLevelName);
         }

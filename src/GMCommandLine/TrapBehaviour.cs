@@ -28,17 +28,17 @@ namespace GMCommandLine{
 		[GMMethodAttribute("Magnet")]
 		public bool Magnet(string[] Parameters)
 		{
-			float i_Durtion = 0f;
+			float duration = 0f;
 			// With a "Store" object in the scene, the duration comes from trap data key 0, passed
 			// through the magnet buff; otherwise 10 seconds is used.
 			if(_Store != null)
 			{
-				i_Durtion = UserData.PlayerType.Instance.m_PlayerBuffs[0].DoCompute(true , TrapPropertyManager.Instance.get_DataByKey(0).getDuration());
+				duration = UserData.PlayerType.Instance.m_PlayerBuffs[0].DoCompute(true , TrapPropertyManager.Instance.get_DataByKey(0).getDuration());
 			}else
 			{
-				i_Durtion = 10;
+				duration = 10;
 			}
-			TrapManagerObj.GetComponent<TrapManager>().DoMagnet(gameObject.transform.GetChild(0).gameObject,i_Durtion);
+			TrapManagerObj.GetComponent<TrapManager>().DoMagnet(gameObject.transform.GetChild(0).gameObject,duration);
 			MusicManager.Instance.Play(Resources.Load ("Music/blackhole") as AudioClip);
 			return true;
 		}
@@ -46,17 +46,17 @@ namespace GMCommandLine{
 		[GMMethodAttribute("SpeedUp")]
 		public bool SpeedUp(string[] Parameters)
 		{
-			float i_Durtion = 0f;
+			float duration = 0f;
 			if(_Store != null)
 			{
 				// Key 1 sets the speed-up duration, through the speed-up buff, or 2 seconds without a
 				// store; the boost always adds 10 to Acceleration.
-				i_Durtion = UserData.PlayerType.Instance.m_PlayerBuffs[1].DoCompute(true , TrapPropertyManager.Instance.get_DataByKey(1).getDuration());
+				duration = UserData.PlayerType.Instance.m_PlayerBuffs[1].DoCompute(true , TrapPropertyManager.Instance.get_DataByKey(1).getDuration());
 			}else
 			{
-				i_Durtion = 2;
+				duration = 2;
 			}
-		     m_playerProperty.SpeedUp(i_Durtion,10);
+		     m_playerProperty.SpeedUp(duration,10);
 		     MusicManager.Instance.Play(Resources.Load ("Music/speedup") as AudioClip);
 		     return true ;
 		}
@@ -64,16 +64,16 @@ namespace GMCommandLine{
 		[GMMethodAttribute("Shield")]
 		public bool Shield(string[] Parameters)
 		{
-			float i_Durtion = 0f;
+			float duration = 0f;
 			if(_Store != null)
 			{
 				// Key 2 sets the shield duration, through the shield buff, or 5 seconds without a store.
-				i_Durtion = UserData.PlayerType.Instance.m_PlayerBuffs[2].DoCompute(true , TrapPropertyManager.Instance.get_DataByKey(2).getDuration());
+				duration = UserData.PlayerType.Instance.m_PlayerBuffs[2].DoCompute(true , TrapPropertyManager.Instance.get_DataByKey(2).getDuration());
 			}else
 			{
-				i_Durtion = 5;
+				duration = 5;
 			}
-		     m_playerProperty.Shield(i_Durtion);
+		     m_playerProperty.Shield(duration);
 		     MusicManager.Instance.Play(Resources.Load ("Music/shield") as AudioClip);
 		     return true ;
 		}

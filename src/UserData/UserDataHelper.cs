@@ -17,7 +17,7 @@ namespace UserData
 
         public const string SkipOpeningMovie = "SkipOpeningMovie";
         private static UserDataHelper m_Instance = null;
-        public static UserDataHelper Instatce
+        public static UserDataHelper Instance
         {
             get
             {

@@ -62,7 +62,7 @@ namespace Quatevia.GamePlay
 			UpdateModel();
 
 			// A distance of 0 becomes 1500, which also keeps the divisions in Start and
-			// HabdleScaleBar nonzero.
+			// HandleScaleBar nonzero.
 			if (Property.TotalDistance == 0)
 			{
 				Property.TotalDistance = 1500;
@@ -97,11 +97,11 @@ namespace Quatevia.GamePlay
 		{
 			if(LevelFsm != null && LevelFsm.ActiveStateName == "Run")
 			{
-				HabdleScaleBar();
+				HandleScaleBar();
 			}
 		}
 
-		public void HabdleScaleBar()
+		public void HandleScaleBar()
 		{
 			m_CurrTime += Time.deltaTime;
 			Vector3 newScale = Vector3.one;

@@ -5,16 +5,16 @@ namespace Quatevia.GamePlay
 {
 	public class MinusUITime : MonoBehaviour 
 	{
-		float m_SceTime;
+		float m_SecTime;
 		
 		public string StrSceTime;
 
 		public float SecTime
 		{
-			get{return m_SceTime;}
+			get{return m_SecTime;}
 			// Setting a value restarts the countdown and sends Begin only while the text FSM is in
 			// Start.
-			set{m_SceTime = value;StartMinus = true;StrSceTime = string.Format("{0:0}",m_SceTime);
+			set{m_SecTime = value;StartMinus = true;StrSceTime = string.Format("{0:0}",m_SecTime);
 				if(TextFsm != null && TextFsm.ActiveStateName == "Start")
 				{
 					TextFsm.SendEvent("Begin");
@@ -30,17 +30,17 @@ namespace Quatevia.GamePlay
 		{
 			if(StartMinus)
 			{
-				m_SceTime -= Time.deltaTime;
+				m_SecTime -= Time.deltaTime;
 				// At zero the countdown stops and tapping for power is switched off.
-				if(m_SceTime < 0)
+				if(m_SecTime < 0)
 				{
-					m_SceTime = 0;
+					m_SecTime = 0;
 					StartMinus = false;
 					MainGameControlUI.Instance.AddPowerSwitch(false);
 				}
 				else
 				{
-					SecTime = m_SceTime;
+					SecTime = m_SecTime;
 				}
 
 				if(Audio != null && !Audio.isPlaying)
