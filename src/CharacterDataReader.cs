@@ -35,8 +35,7 @@ public class CharacterDataReader  {
 		settings.IgnoreComments = true;
 
 		//讀檔
-		TextAsset textAsset;
-		textAsset = (TextAsset)Resources.Load("CharacterInfo/CharacterInfos");
+		TextAsset textAsset = (TextAsset)Resources.Load("CharacterInfo/CharacterInfos");
 		//取出內容資訊
 		xmlDoc.Load(XmlReader.Create(new System.IO.StringReader(textAsset.text), settings));
 

@@ -89,7 +89,6 @@ public class ChociePlayerUI : MonoBehaviour
 			cloneModles.transform.localRotation = Quaternion.Euler(new Vector3(270, 180 - Angle, 0));
 			AllModles.Add(cloneModles);
 			Angle += SingleAngle;
-			cloneModles = null;
 		}
 	}
 

@@ -155,7 +155,6 @@ public class MenuControlUI : MonoBehaviour {
         GameObject go = Instantiate(playerModel, ModelPos.localPosition, playerModel.gameObject.transform.localRotation) as GameObject;
         go.transform.SetParent(ModelPos);
         go.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
-        go = null;
 
     }
 

@@ -60,7 +60,7 @@ public class ParticleController : MonoBehaviour {
     public void OnOpenshopuiParticleSwitch(bool turnOn)
     {
         if (NowEnableParticle == null){return;}
-        NowEnableParticle.SetActive( turnOn? true : false);
+        NowEnableParticle.SetActive(turnOn);
     }
 
     public void EnableParticleByName(string name, Transform targetPos)

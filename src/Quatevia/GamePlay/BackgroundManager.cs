@@ -47,7 +47,7 @@ namespace Quatevia.GamePlay {
         }
 
         /// <summary>
-        /// FixedUpdate.
+        /// Repositions every tile, then checks whether it needs a new sprite.
         /// </summary>
         void FixedUpdate () {
 
@@ -74,12 +74,10 @@ namespace Quatevia.GamePlay {
             }
             m_DirtyIndex[key].Add(m_CurrentIndex);
 
-            Sprite spr = null;
+            // Get Sprite.
+            Sprite spr = BackgroundDatas[m_CurrentIndex].BackgroundSprite;
 
-            /// Get Sprite.
-            spr = BackgroundDatas[m_CurrentIndex].BackgroundSprite;
-
-            /// Change state.
+            // Change state.
             m_CurrentSubIndex++;
             // After Count sprites from one entry, jump to Next if set; otherwise step forward. A
             // Count of -1 with no Next repeats the same entry forever.
@@ -106,29 +104,26 @@ namespace Quatevia.GamePlay {
         /// The key must already have been used by GetNextSprite.
         /// </summary>
         public Sprite GetBackSprite(string key, int index) {
-            Sprite spr = null;
             int checkIndex = m_DirtyIndex[key].Count - index;
             // Indices beyond the history length clamp to the oldest entry.
             if (checkIndex < 0) {
                 checkIndex = 0;
             }
             
-            spr = BackgroundDatas[m_DirtyIndex[key][checkIndex]].BackgroundSprite;
-
-            return spr;
+            return BackgroundDatas[m_DirtyIndex[key][checkIndex]].BackgroundSprite;
         }
 
         /// <summary>
-        /// Gets the curr BGD ata.
+        /// Gets the current background data.
         /// </summary>
-        /// <returns>The curr BGD ata.</returns>
+        /// <returns>The current background data.</returns>
         public BackgroundData GetCurrBGData() {
             return BackgroundDatas[m_CurrentIndex];
         }
         /// <summary>
-        /// Gets the pre BGD ata.
+        /// Gets the previous background data.
         /// </summary>
-        /// <returns>The pre BGD ata.</returns>
+        /// <returns>The previous background data.</returns>
         public BackgroundData GetPreBGData() {
             // Clamped to 0, so at the first entry the previous is the first itself.
             int checkIndex = m_CurrentIndex -1;
@@ -141,9 +136,9 @@ namespace Quatevia.GamePlay {
 
 
         /// <summary>
-        /// Gets the next BGD ata.
+        /// Gets the next background data.
         /// </summary>
-        /// <returns>The next BGD ata.</returns>
+        /// <returns>The next background data.</returns>
         public BackgroundData GetNextBGData() {
             // Clamped so at the last entry the next is the last itself.
             int checkIndex = m_CurrentIndex +1;

@@ -161,7 +161,6 @@ namespace Quatevia.GamePlay
 
 			cloneModel.transform.localRotation = Quaternion.Euler(Vector3.zero);
 			cloneModel.transform.localScale = Vector3.one;
-			cloneModel = null;
 		}
 
 

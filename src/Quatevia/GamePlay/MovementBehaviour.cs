@@ -31,8 +31,7 @@ namespace Quatevia.GamePlay {
             float displacement = MainGameLevelController.Instance.PlayerProperty.Displacement * Time.deltaTime * SpeedRate;
             if (Soomthy) {
                 // The negated distance makes MoveTowards move away from Target.
-                Vector3 newPos = Vector3.MoveTowards(transform.position, Target.position, -1 * displacement);
-                transform.position = newPos;
+                transform.position = Vector3.MoveTowards(transform.position, Target.position, -1 * displacement);
             } else {
                 switch (MoveByAxsi) {
                     case AxsiConfig.XAxis:

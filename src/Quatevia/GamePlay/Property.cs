@@ -127,8 +127,6 @@ namespace Quatevia.GamePlay
 				{
 					return 0;
 				}
-				float a = Acceleration;
-
 				if(PlayerState == State.Falling)
 				{
 					if(TotalDistance <=0)
@@ -136,7 +134,7 @@ namespace Quatevia.GamePlay
 						PlayerState = State.Die;
 					}
 				}
-				return -1 * a;
+				return -1 * Acceleration;
 			}
 		}
 
@@ -309,9 +307,7 @@ namespace Quatevia.GamePlay
 				}
 
 				// Example: Acceleration 10 and a 0.02 step add 0.2 to TotalDistance.
-				float s = Acceleration * Time.deltaTime;
-
-				TotalDistance += s;
+				TotalDistance += Acceleration * Time.deltaTime;
 
 				MainGameUI.updateFarContent(TotalDistance);	
 			}
@@ -454,7 +450,7 @@ namespace Quatevia.GamePlay
 		 private void UpdateModel()
 		 {
 		 	UserData.PlayerType.Instance.Init();
-		 	GameObject m_playerModel = UserData.PlayerType.Instance.PlayerModel as GameObject;
+		 	GameObject m_playerModel = UserData.PlayerType.Instance.PlayerModel;
 		 	ModelObj = Instantiate(m_playerModel,Vector3.zero,m_playerModel.transform.localRotation) as GameObject;
 		 	ModelObj.transform.SetParent(gameObject.transform);
 		 	// The model is placed as a child at a fixed offset and 0.03 scale, and its Animator
