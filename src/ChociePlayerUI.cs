@@ -242,7 +242,7 @@ public class ChociePlayerUI : MonoBehaviour
 			{
 				// Trap types start at 2, so type 2 fills buff group 0; the groups were all reset
 				// just before.
-				int TrapIndex = (int)character.getBuffData()[i].TrapType - 2;
+				int TrapIndex = (int)character.getBuffData()[i].TrapType - (int)Quatevia.Config.TrapTypeConfig.RePeInt;
 				buffGroupControl[TrapIndex].UpdateUI((int)character.getBuffData()[i].Compute, (int)character.getBuffData()[i].AppearCompute, character.getBuffData()[i].BuffValue, character.getBuffData()[i].AppearBuffValue);
 			}
 		}

@@ -84,7 +84,7 @@ public class UnityAds
 
                 UserData.UnityAdsTempData.OnPlayAds = false;
 
-                AnalyticsManager.Instance.ResourceSourceEvent("Coin", 10, "WatchAds", "GetCoin ");
+                AnalyticsManager.Instance.ResourceSourceEvent("Coin", ShopItem.AdsCoin, "WatchAds", "GetCoin ");
 
                 break;
 

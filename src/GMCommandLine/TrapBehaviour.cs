@@ -56,7 +56,7 @@ namespace GMCommandLine{
 			{
 				duration = 2;
 			}
-		     m_playerProperty.SpeedUp(duration,10);
+		     m_playerProperty.SpeedUp(duration,Quatevia.Config.TrapConfig.SpeedUp);
 		     MusicManager.Instance.Play(Resources.Load ("Music/speedup") as AudioClip);
 		     return true ;
 		}

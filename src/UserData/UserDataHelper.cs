@@ -39,9 +39,9 @@ namespace UserData
             else
             {
                 DebugUtils.LogWarning("Should be found key:" + key);
-                // -999 marks a missing key; callers test with <= 0 or >= 1 so a missing key counts
-                // as unset.
-                return -999;
+                // InvalidNumber (-999) marks a missing key; callers test with <= 0 or >= 1 so a
+                // missing key counts as unset.
+                return Quatevia.Config.Common.InvalidNumber;
             }
 
         }
