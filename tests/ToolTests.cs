@@ -9,7 +9,7 @@ namespace Tests
         [Fact]
         public void J25_ARegisteredCommandRunsByNameAndAnUnknownOneIsRefused()
         {
-            Play.Start("MainGame", "wait 0.1");
+            Play.Start("Title", "load MainGame", "wait 0.1");
             Assert.Equal("ran", GameHost.Run("gm Shield"));
             Assert.NotNull(GameObject.Find("Player/ShieldParticle"));
 
